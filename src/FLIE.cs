@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace nthsim2
+{
+    public static class FLIE
+    {
+        public static readonly DependencyProperty idProperty = DependencyProperty.RegisterAttached("id", typeof(string), typeof(UIElement),new PropertyMetadata(string.Empty));
+        public static void SetId(UIElement element, string value) => element.SetValue(idProperty, value);
+        public static string GetId(UIElement element) => (string)element.GetValue(idProperty);
+    }
+}
