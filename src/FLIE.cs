@@ -5,7 +5,7 @@ namespace nthsim2
     public static class FLIE
     {
         public static readonly DependencyProperty idProperty = DependencyProperty.RegisterAttached("id", typeof(string), typeof(UIElement),new PropertyMetadata(string.Empty));
-        public static void SetId(UIElement element, string value) => element.SetValue(idProperty, value);
-        public static string GetId(UIElement element) => (string)element.GetValue(idProperty);
+        public static void Setid(UIElement element, string value) => element.SetValue(idProperty, value);
+        public static string Getid(UIElement element) => (string)element.GetValue(idProperty);
     }
 }

@@ -1,4 +1,5 @@
 using FLI_Main;
+using Localization = FLI_Main.Localization;
 using FLI_Main.Controls;
 using Microsoft.Win32;
 using NUI2LIB;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Windows;
 using FLI_Main;
+using Localization = FLI_Main.Localization;
 using nthsim2;
 using NUI2LIB;
 

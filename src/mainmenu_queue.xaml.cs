@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using FLI_Main;
+using Localization = FLI_Main.Localization;
 using FLI_Main.Controls;
 using nthsim2;
 
