@@ -535,7 +535,7 @@ namespace nthsim2
             // Get type and method names, and parameters
             int parenIndex = methodCall.IndexOf('(');
             int endParenIndex = methodCall.LastIndexOf(')');
-            int dotIndex = methodCall.IndexOf('.');
+            int dotIndex = methodCall.LastIndexOf('.', parenIndex);
 
             string typeName = methodCall.Substring(0, dotIndex);
             string methodName = methodCall.Substring(dotIndex + 1, parenIndex - dotIndex - 1);
