@@ -15,6 +15,7 @@ namespace nthsim2
         {
             InitializeComponent();
             Instance = this;
+            console_holder.Content = new GameConsole();
 
             GameAPI.RegisterGameEvent("abort_matchmaking");
         }

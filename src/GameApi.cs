@@ -199,7 +199,7 @@ namespace nthsim2
                             Msg("[Client] Slot\tID\tName\tPing\tRole");
                             Msg("[Client] #0\t#AHS-NS212\tA-CC\t[hidden]\tBOT");
                             Msg("[Client] #1\t#NS916-112\tGC\t[hidden]\tBOT");
-                            Msg($"[Client] #1\t#{r_sUserAccID}\t{r_sUserName}\t[hidden]");
+                            Msg($"[Client] #2\t#{r_sUserAccID}\t{r_sUserName}\t[hidden]");
                             Msg("[Client] ");
                             Msg("[Client] #end");
                             break;
@@ -210,7 +210,7 @@ namespace nthsim2
                             Msg("[Client] Slot\tID\tName\tPing\tRole");
                             Msg("[Client] #0\t#AHS-NS212\tA-CC\t[hidden]\tBOT");
                             Msg("[Client] #1\t#NS916-112\tGC\t[hidden]\tBOT");
-                            Msg($"[Client] #1\t#{r_sUserAccID}\t{r_sUserName}\t[hidden]");
+                            Msg($"[Client] #2\t#{r_sUserAccID}\t{r_sUserName}\t[hidden]");
                             Msg("[Client] ");
                             Msg("[Client] Official DS");
                             break;
@@ -481,6 +481,7 @@ namespace nthsim2
                     FLIWindow.Instance.console_holder.Visibility = Visibility.Hidden;
                     return;
 
+                case "nav_dev":
                 case "start_tournament":
                     FLIWindow.Instance.window_content.Content = new mainmenu_devmenu();
                     return;
