@@ -518,7 +518,7 @@ namespace nthsim2
             {
                 if(_userelo > 200)
                 {
-                    _userelo -= 200;
+                    _userelo = Math.Max(_userelo - 200, 200);
                 } else
                 {
                     _userelo = 200;
@@ -540,7 +540,7 @@ namespace nthsim2
 
             string typeName = methodCall.Substring(0, dotIndex);
             string methodName = methodCall.Substring(dotIndex + 1, parenIndex - dotIndex - 1);
-            string[] parameters = methodCall.Substring(parenIndex + 1, endParenIndex - parenIndex - 1).Split(new string[] { "\", \"" }, StringSplitOptions.None);
+            string[] parameters = endParenIndex == parenIndex + 1 ? new string[0] : methodCall.Substring(parenIndex + 1, endParenIndex - parenIndex - 1).Split(new string[] { "\", \"" }, StringSplitOptions.None);
 
             // Trim parameters to remove extra quotes
             for (int i = 0; i < parameters.Length; i++)
@@ -548,7 +548,6 @@ namespace nthsim2
                 parameters[i] = parameters[i].Trim('\"');
             }
 
-            // Create type instance
             Type type = Type.GetType(typeName);
             if (type == null)
             {
@@ -556,9 +555,7 @@ namespace nthsim2
                 return;
             }
 
-            object instance = Activator.CreateInstance(type);
-
-            // Invoke method
+            // Invoke method, on a new instance of the type unless it is static
             MethodInfo method = type.GetMethod(methodName);
             if (method == null)
             {
@@ -566,7 +563,7 @@ namespace nthsim2
                 return;
             }
 
-            method.Invoke(instance, parameters);
+            method.Invoke(method.IsStatic ? null : Activator.CreateInstance(type), parameters);
         }
     }
     

@@ -47,7 +47,7 @@ namespace nthsim2.Tests
         [Fact]
         public void EndOfMatchRulesForXpAndElo()
         {
-            File.WriteAllText(SaveFile, "400,1500,2");
+            File.WriteAllText(SaveFile, "500,1500,2");
             GameAPI.InitUser();
             Invoke("AddXP", false);
             Assert.Equal((1600, 2), (GameAPI.r_dUserXP, GameAPI.r_dUserLevel));
@@ -55,8 +55,10 @@ namespace nthsim2.Tests
             Assert.Equal((200, 3), (GameAPI.r_dUserXP, GameAPI.r_dUserLevel));
 
             Invoke("ManageELO", true);
-            Assert.Equal(600, GameAPI.r_dUserElo);
+            Assert.Equal(700, GameAPI.r_dUserElo);
             Invoke("ManageELO", false);
+            Invoke("ManageELO", false);
+            Assert.Equal(300, GameAPI.r_dUserElo);
             Invoke("ManageELO", false);
             Assert.Equal(200, GameAPI.r_dUserElo);
             Invoke("ManageELO", false);
@@ -109,6 +111,8 @@ namespace nthsim2.Tests
         {
             GameAPI.InvokeFromString("nthsim2.Tests.DebugCallTarget, nthsim2.Tests.Record(\"a\", \"b\")");
             Assert.Equal("a b", DebugCallTarget.Last);
+            GameAPI.InvokeFromString("nthsim2.Tests.DebugCallStatic, nthsim2.Tests.Reset()");
+            Assert.Equal("reset", DebugCallTarget.Last);
         }
 
         private static void Invoke(string rule, bool win)
@@ -124,6 +128,14 @@ namespace nthsim2.Tests
         public void Record(string first, string second)
         {
             Last = first + " " + second;
+        }
+    }
+
+    public static class DebugCallStatic
+    {
+        public static void Reset()
+        {
+            DebugCallTarget.Last = "reset";
         }
     }
 }
