@@ -102,9 +102,9 @@ namespace nthsim2
         bool IsFirst = true;
         private void ScrollViewer_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
-            // Keeps the view pinned to the bottom only when the scroll change ends exactly at the
-            // end, within 0.1 to absorb floating point error.
-            if (Math.Abs(e.VerticalChange - (Cons_Scroller.ScrollableHeight - Cons_Scroller.VerticalOffset)) < 0.1)
+            // Keeps the view pinned to the bottom only when it was at the end before the content
+            // grew, within 0.1 to absorb floating point error.
+            if (Math.Abs(e.ExtentHeightChange - (Cons_Scroller.ScrollableHeight - Cons_Scroller.VerticalOffset)) < 0.1)
             {
                 Cons_Scroller.ScrollToEnd();
             }
@@ -136,9 +136,14 @@ namespace nthsim2
 
             // The backtick is stripped on every change, so it can never be typed into a command.
             // The text assignment raises this handler again, and that nested call finds nothing
-            // left to remove.
+            // left to remove. The assignment moves the caret to the start, so it is put back.
+            int caret = this.InField.CaretIndex, length = this.InField.Text.Length;
             this.InField.Text = this.InField.Text.Replace("`", "");
             this.InField.Text = this.InField.Text.Replace("``", "");
+            if (this.InField.Text.Length < length)
+            {
+                this.InField.CaretIndex = Math.Max(0, caret - (length - this.InField.Text.Length));
+            }
             // Runs only on the first change after the field becomes visible, putting the caret at
             // the end of text placed there by recall or restored state.
             if (IsFirst)

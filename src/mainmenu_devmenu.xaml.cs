@@ -15,10 +15,13 @@ namespace nthsim2
         public mainmenu_devmenu()
         {
             InitializeComponent();
-            // The tournament name key is built from this file's raw contents. A missing file
-            // throws here and the page is never constructed.
-            string perspec_t = File.ReadAllText("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG");
-            lbl_trnmtname.text = "#trnmtname_" + perspec_t;
+            // The tournament name key is built from this file's raw contents. Without the file
+            // the page opens with no tournament name.
+            if (File.Exists("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG"))
+            {
+                string perspec_t = File.ReadAllText("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG");
+                lbl_trnmtname.text = "#trnmtname_" + perspec_t;
+            }
             Animate("main_start");
         }
 
@@ -37,16 +40,22 @@ namespace nthsim2
             Animate("abtn_down");
         }
 
+        private bool connecting;
+
         private void accept_t_btn_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             Animate("abtn_up");
             Storyboard sb = ((Storyboard)this.FindResource("main_end"));
-            // The connect event fires only when the closing animation finishes. A handler is added
-            // on every button release, so repeated clicks raise the event several times.
-            sb.Completed += (snder, ee) =>
+            // The connect event fires only when the closing animation finishes. The handler is
+            // added on the first button release only, so repeated clicks raise the event once.
+            if (!connecting)
             {
-                GameAPI.RegisterGameEvent("connect_to_reserved_ds_t");
-            };
+                connecting = true;
+                sb.Completed += (snder, ee) =>
+                {
+                    GameAPI.RegisterGameEvent("connect_to_reserved_ds_t");
+                };
+            }
             sb.Begin();
         }
 

@@ -90,13 +90,13 @@ namespace nthsim2
 						break;
 					}
 				case 2:
-					// The tournament branch leaves tab at 2, so every later tick shows the same
-					// grids and calls File.Delete again.
+					// The tournament result replaces the rating slide; the page then stays on it.
 					if (GameAPI.r_bIsOfficialTournamentMode)
 					{
 						eom_trnmt.Visibility = Visibility.Visible;
 						eom_trnmt_lower.Visibility = Visibility.Visible;
 						File.Delete("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG");
+						tab = 3;
 					}
 					else
 					{

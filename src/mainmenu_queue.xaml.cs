@@ -72,8 +72,10 @@ namespace nthsim2
 			InitializeComponent();
 			// The match is found once the second counter reaches this random value in 0 to 59.
 			// Values below 3 make the confirming step fire before the search starts, and 0 is
-			// never hit because the counter starts at 1.
+			// hit only when the counter wraps after a minute.
 			_q_total = new Random().Next(0, 60);
+			// One match ID per queue, so the confirming and confirmed messages show the same ID.
+			GameAPI.r_iMatchID = new Random().Next(100, 999);
 			tmr_queue.Interval = TimeSpan.FromSeconds(1.0);
 			tmr_accept.Interval = TimeSpan.FromSeconds(1.0);
 			tmr_accept.Tick += delegate
@@ -129,9 +131,8 @@ namespace nthsim2
 			};
 			tmr_queue.Tick += delegate
 			{
-				// The counter reaches 60 before it wraps, so one display can show something like
-				// 0:60.
-				if (_q_secs < 60)
+				// The counter wraps to the next minute after 59.
+				if (_q_secs < 59)
 				{
 					_q_secs++;
 				}
@@ -148,9 +149,6 @@ namespace nthsim2
 					q_stats.TryGetValue("sSearching", out var value3);
 					_q_statinfo = value3;
 				}
-				// A new ID is drawn every tick. The confirm and accept messages fire on separate
-				// ticks, so they can show different IDs.
-				GameAPI.r_iMatchID = new Random().Next(100, 999);
 				if (_q_secs == _q_total - 3)
 				{
 					GameAPI.Msg("[Matchmaking] Confirming match... Data:");
