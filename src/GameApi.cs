@@ -87,7 +87,7 @@ namespace nthsim2
         public static bool r_bIsOfficialTournament { get; set; } = false;
         public static bool r_bIsOfficialTournamentMode { get; set; } = false;
 
-        public static string r_bMenuState { get; set; } = "mainmenu";
+        public static string r_sMenuState { get; set; } = "mainmenu";
 
         public static void CommandProcessor(string input)
         {
@@ -102,7 +102,7 @@ namespace nthsim2
                 }
                 if (command == "status")
                 {
-                    switch (r_bMenuState)
+                    switch (r_sMenuState)
                     {
                         case "mainmenu":
                             Msg("[Engine] Current:\tnone");
@@ -121,7 +121,7 @@ namespace nthsim2
                             break;
                     }
                     Msg("[Engine] ------------------");
-                    switch (r_bMenuState)
+                    switch (r_sMenuState)
                     {
                         case "mainmenu":
                             Msg("[Client] Connected:\tnone");
@@ -166,7 +166,7 @@ namespace nthsim2
                             break;
                     }
                     Msg("[Client] Lobby Info:");
-                    switch (r_bMenuState)
+                    switch (r_sMenuState)
                     {
                         case "mainmenu":
                             Msg("[Client] Lobby State:\tnone");

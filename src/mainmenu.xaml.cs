@@ -13,7 +13,7 @@ namespace nthsim2
         {
             // The menu state is set before InitializeComponent so that anything reacting to it
             // during construction already sees the main menu.
-            GameAPI.r_bMenuState = "mainmenu";
+            GameAPI.r_sMenuState = "mainmenu";
             InitializeComponent();
             if (!GameAPI.r_bClientUpToDate)
             {

@@ -7,7 +7,7 @@ namespace nthsim2
         public mainmenu_loadingscreen(bool IsOfficialDS)
         {
             InitializeComponent();
-            GameAPI.r_bMenuState = "loadingscreen";
+            GameAPI.r_sMenuState = "loadingscreen";
             // The flag is stored globally before any animation starts, so code reacting to the
             // later match_begin event can read which server type was chosen.
             GameAPI.r_bIsOfficialDS = IsOfficialDS;

@@ -26,7 +26,7 @@ namespace nthsim2
 		public mainmenu_lobby_endofmatch(bool IsWin)
 		{
 			InitializeComponent();
-			GameAPI.r_bMenuState = "eom";
+			GameAPI.r_sMenuState = "eom";
 			tmr_slides.Interval = TimeSpan.FromSeconds(3.0);
 			tmr_slides.Tick += delegate
 			{

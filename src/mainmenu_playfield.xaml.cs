@@ -24,11 +24,11 @@ namespace nthsim2
 			InitializeComponent();
 			if (IsOfficialDS)
 			{
-				GameAPI.r_bMenuState = "inofficialgame";
+				GameAPI.r_sMenuState = "inofficialgame";
 			}
 			else
 			{
-				GameAPI.r_bMenuState = "ingame";
+				GameAPI.r_sMenuState = "ingame";
 			}
 			tmr_matchtime.Interval = System.TimeSpan.FromSeconds(1.0);
 			tmr_matchtime.Tick += delegate

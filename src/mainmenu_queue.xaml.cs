@@ -68,7 +68,7 @@ namespace nthsim2
 		/// </summary>
 		public mainmenu_queue()
 		{
-			GameAPI.r_bMenuState = "lobby";
+			GameAPI.r_sMenuState = "lobby";
 			InitializeComponent();
 			// The match is found once the second counter reaches this random value in 0 to 59.
 			// Values below 3 make the confirming step fire before the search starts, and 0 is
