@@ -72,8 +72,7 @@ namespace nthsim2
 			{
 			};
 			Localization.SetEmbName("nthsim", "nsim");
-			string[] array = args;
-			foreach (string text in array)
+			foreach (string text in args)
 			{
 				// The last -language: argument wins.
 				if (text.StartsWith("-language:"))

@@ -19,8 +19,8 @@ namespace nthsim2
             // the page opens with no tournament name.
             if (File.Exists("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG"))
             {
-                string perspec_t = File.ReadAllText("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG");
-                lbl_trnmtname.text = "#trnmtname_" + perspec_t;
+                string tournamentId = File.ReadAllText("C:\\RENVIMEX\\PLATFORM\\nthsim\\config\\reg\\H_USER\\SAVES\\USERTRNMT.PLT_RG");
+                lbl_trnmtname.text = "#trnmtname_" + tournamentId;
             }
             Animate("main_start");
         }
@@ -51,7 +51,7 @@ namespace nthsim2
             if (!connecting)
             {
                 connecting = true;
-                sb.Completed += (snder, ee) =>
+                sb.Completed += (o, args) =>
                 {
                     GameAPI.RegisterGameEvent("connect_to_reserved_ds_t");
                 };

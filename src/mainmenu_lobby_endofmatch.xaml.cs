@@ -68,7 +68,7 @@ namespace nthsim2
 				{
 				case 1:
 					{
-						Storyboard storyboard = null;
+						Storyboard storyboard;
 						// The bar starts at the current experience before the event changes it, so
 						// the storyboard animates from the old value.
 						loading_bar_current.Width = GameAPI.r_dUserXP;

@@ -86,7 +86,7 @@ namespace nthsim2
 					_a_total--;
 				}
 				GameAPI.Msg("[Matchmaking] Reserved DS : Waiting for player (slot #2) " + _a_total + " seconds remaining.");
-				q_stats.TryGetValue("sStartingMatch", out var value);
+				q_stats.TryGetValue("sStartingMatch", out var startingMatch);
 				// This check runs before _isStarting is handled, so the connect event fires one
 				// tick after the acceptance was first seen.
 				if (_isStartingCompleted)
@@ -105,12 +105,12 @@ namespace nthsim2
 				}
 				if (_isAcceptVisible)
 				{
-					q_stats.TryGetValue("sWaitingForPlayer", out var value2);
-					_q_statinfo = value2;
+					q_stats.TryGetValue("sWaitingForPlayer", out var waitingForPlayer);
+					_q_statinfo = waitingForPlayer;
 				}
 				if (_isStarting)
 				{
-					_q_statinfo = value;
+					_q_statinfo = startingMatch;
 					_isStartingCompleted = true;
 					// Sets the count to zero so the starting text isn't replaced by the countdown
 					// line below.
@@ -146,8 +146,8 @@ namespace nthsim2
 				if (_q_secs_abs == 3)
 				{
 					GameAPI.Msg("[Matchmaking] Connected to GC. Queueing for a match...");
-					q_stats.TryGetValue("sSearching", out var value3);
-					_q_statinfo = value3;
+					q_stats.TryGetValue("sSearching", out var searching);
+					_q_statinfo = searching;
 				}
 				if (_q_secs == _q_total - 3)
 				{
@@ -157,8 +157,8 @@ namespace nthsim2
 					GameAPI.Msg("[Matchmaking] Server:\t\t#NS2-001020  pltds_0.7.0_eu_east_28:1416");
 					GameAPI.Msg("[Matchmaking] Ping:\t\tOK");
 					GameAPI.Msg("[Matchmaking] Players:\t\t3 (2 bots)");
-					q_stats.TryGetValue("sConfirming", out var value4);
-					_q_statinfo = value4;
+					q_stats.TryGetValue("sConfirming", out var confirming);
+					_q_statinfo = confirming;
 				}
 				if (_q_secs == _q_total)
 				{
@@ -189,14 +189,12 @@ namespace nthsim2
 
 		private void accept_match_btn_MouseEnter(object sender, MouseEventArgs e)
 		{
-			Storyboard storyboard = (Storyboard)FindResource("button_enter");
-			storyboard.Begin();
+			((Storyboard)FindResource("button_enter")).Begin();
 		}
 
 		private void accept_match_btn_MouseLeave(object sender, MouseEventArgs e)
 		{
-			Storyboard storyboard = (Storyboard)FindResource("button_leave");
-			storyboard.Begin();
+			((Storyboard)FindResource("button_leave")).Begin();
 		}
 
 		/// <summary>
@@ -211,14 +209,12 @@ namespace nthsim2
 
 		private void btn_PartyStopQueue_MouseEnter(object sender, MouseEventArgs e)
 		{
-			Storyboard storyboard = (Storyboard)FindResource("anim_show");
-			storyboard.Begin();
+			((Storyboard)FindResource("anim_show")).Begin();
 		}
 
 		private void btn_PartyStopQueue_MouseLeave(object sender, MouseEventArgs e)
 		{
-			Storyboard storyboard = (Storyboard)FindResource("anim_hide");
-			storyboard.Begin();
+			((Storyboard)FindResource("anim_hide")).Begin();
 		}
 
 		/// <summary>
