@@ -155,8 +155,8 @@ namespace nthsim2
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
-            Canvas.SetLeft(ConsoleWindow, 50f);
-            Canvas.SetTop(ConsoleWindow, 50f);
+            Canvas.SetLeft(ConsoleWindow, 50);
+            Canvas.SetTop(ConsoleWindow, 50);
         }
     }
 }

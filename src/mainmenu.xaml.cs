@@ -39,7 +39,7 @@ namespace nthsim2
             // them it keeps the Hidden visibility set in XAML.
             if (Environment.GetCommandLineArgs().Contains("-RENVIMEX") || Environment.GetCommandLineArgs().Contains("-dev") || Environment.GetCommandLineArgs().Contains("--enabledevui"))
             {
-                ((System.Windows.UIElement)this.devuibtn).Visibility = System.Windows.Visibility.Visible;
+                this.devuibtn.Visibility = System.Windows.Visibility.Visible;
             }
             if (GameAPI.r_bIsOfficialTournamentMode)
             {
@@ -110,16 +110,16 @@ namespace nthsim2
             switch (((System.Windows.Controls.Grid)sender).Name)
             {
                 case "btn_info":
-                    ((Storyboard)this.FindResource("anim_show")).Begin((System.Windows.FrameworkElement)this.af_info);
+                    ((Storyboard)this.FindResource("anim_show")).Begin(this.af_info);
                     break;
                 case "btn_offgame":
-                    ((Storyboard)this.FindResource("anim_show")).Begin((System.Windows.FrameworkElement)this.af_off);
+                    ((Storyboard)this.FindResource("anim_show")).Begin(this.af_off);
                     break;
                 case "btn_listengame":
-                    ((Storyboard)this.FindResource("anim_show")).Begin((System.Windows.FrameworkElement)this.af_listen);
+                    ((Storyboard)this.FindResource("anim_show")).Begin(this.af_listen);
                     break;
                 case "btn_quitgame":
-                    ((Storyboard)this.FindResource("anim_show")).Begin((System.Windows.FrameworkElement)this.af_quit);
+                    ((Storyboard)this.FindResource("anim_show")).Begin(this.af_quit);
                     break;
             }
 
@@ -130,16 +130,16 @@ namespace nthsim2
             switch (((System.Windows.Controls.Grid)sender).Name)
             {
                 case "btn_info":
-                    ((Storyboard)this.FindResource("anim_hide")).Begin((System.Windows.FrameworkElement)this.af_info);
+                    ((Storyboard)this.FindResource("anim_hide")).Begin(this.af_info);
                     break;
                 case "btn_offgame":
-                    ((Storyboard)this.FindResource("anim_hide")).Begin((System.Windows.FrameworkElement)this.af_off);
+                    ((Storyboard)this.FindResource("anim_hide")).Begin(this.af_off);
                     break;
                 case "btn_listengame":
-                    ((Storyboard)this.FindResource("anim_hide")).Begin((System.Windows.FrameworkElement)this.af_listen);
+                    ((Storyboard)this.FindResource("anim_hide")).Begin(this.af_listen);
                     break;
                 case "btn_quitgame":
-                    ((Storyboard)this.FindResource("anim_hide")).Begin((System.Windows.FrameworkElement)this.af_quit);
+                    ((Storyboard)this.FindResource("anim_hide")).Begin(this.af_quit);
                     break;
             }
 

@@ -36,7 +36,7 @@ namespace nthsim2
 				// The timer turns red when 0:10 remains.
 				if (_g_secs == 10 && _g_mins == 0)
 				{
-					l_hudTimer.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(byte.MaxValue, 0, 0));
+					l_hudTimer.Foreground = new SolidColorBrush(Colors.Red);
 				}
 				// At 0:00 the win is registered and the timer stops before the label is drawn
 				// again.

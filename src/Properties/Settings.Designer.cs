@@ -8,7 +8,7 @@ namespace nthsim2.Properties
 	[CompilerGenerated]
 	internal sealed class Settings : ApplicationSettingsBase
 	{
-		private static Settings defaultInstance = (Settings)(object)SettingsBase.Synchronized((SettingsBase)new Settings());
+		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 
 		public static Settings Default => defaultInstance;
 	}
