@@ -268,33 +268,33 @@ namespace nthsim2
             switch (state)
             {
                 case "mainmenu":
-                    FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: inmenu       plt: 072 \r\nver: 2361        ping: 0\r\nfpsmax:60        sv: offline";
+                    FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: inmenu       plt: 072 \r\nver: {Version}        ping: 0\r\nfpsmax:60        sv: offline";
                     break;
 
                 case "loadingscreen":
-                    FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: loading      plt: 072 \r\nver: 2361        ping: 0\r\nfpsmax:60        sv: loading";
+                    FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: loading      plt: 072 \r\nver: {Version}        ping: 0\r\nfpsmax:60        sv: loading";
                     break;
 
                 case "lobby":
-                    FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: inlobby      plt: 072 \r\nver: 2361        ping: 0\r\nfpsmax:60        sv: offline";
+                    FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: inlobby      plt: 072 \r\nver: {Version}        ping: 0\r\nfpsmax:60        sv: offline";
                     break;
 
                 case "eom":
-                    FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: ineomlobby   plt: 072\r\nver: 2361        ping: 0\r\nfpsmax:60        sv: offline";
+                    FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: ineomlobby   plt: 072\r\nver: {Version}        ping: 0\r\nfpsmax:60        sv: offline";
                     break;
 
                 case "ingame":
-                    FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: 2361        ping: 0\r\nfpsmax:60        sv: online";
+                    FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: {Version}        ping: 0\r\nfpsmax:60        sv: online";
                     break;
 
                 case "inofficialgame":
                     if (!r_bIsOfficialTournamentMode)
                     {
-                        FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: 2361        datacenter: EU\r\nfpsmax:60        sv: official dedicated";
+                        FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: {Version}        datacenter: EU\r\nfpsmax:60        sv: official dedicated";
                     }
                     else
                     {
-                        FLIWindow.Instance.dev_statsinfo.Text = "ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: 2361        datacenter: RENVIMEX\r\nfpsmax:60        sv: official tournament";
+                        FLIWindow.Instance.dev_statsinfo.Text = $"ahs: secure      fps: 60\r\ncl: ingame       plt: 072\r\nver: {Version}        datacenter: RENVIMEX\r\nfpsmax:60        sv: official tournament";
                     }
                     break;
             }
