@@ -5,7 +5,6 @@ using System.Net;
 using System.Windows;
 using FLI_Main;
 using Localization = FLI_Main.Localization;
-using nthsim2;
 using NUI2LIB;
 
 namespace nthsim2

@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using FLI_Main;
 using FLI_Main.Controls;
-using nthsim2;
 using NUI2LIB;
 
 namespace nthsim2

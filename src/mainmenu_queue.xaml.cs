@@ -8,7 +8,6 @@ using System.Windows.Threading;
 using FLI_Main;
 using Localization = FLI_Main.Localization;
 using FLI_Main.Controls;
-using nthsim2;
 
 namespace nthsim2
 {
